@@ -91,7 +91,7 @@ namespace GameJolt.API
 namespace GameJolt.UI
 {
     using GameJolt.API.Core;
-    using Log = GameJolt.API.Manager;
+    using Api = GameJolt.API.Manager;
 
     public class Manager
     {
@@ -106,7 +106,7 @@ namespace GameJolt.UI
         {
             SignInOpen = true;
             signInCallback = callback;
-            Log.Log("ShowSignIn: the sign-in window is open");
+            Api.Log("ShowSignIn: the sign-in window is open");
         }
 
         /// <summary>For the host: answers the open window as the user would; an empty name signs no one in.</summary>
@@ -118,14 +118,14 @@ namespace GameJolt.UI
                 MonoSingleton<GameJolt.API.Manager>.Instance.CurrentUser = new GameJolt.API.User { Name = name };
             }
             SignInOpen = false;
-            Log.Log($"sign-in as \"{name}\": {ok}");
+            Api.Log($"sign-in as \"{name}\": {ok}");
             signInCallback?.Invoke(ok);
         }
 
         public void QueueNotification(string text)
         {
             Notifications.Add(text);
-            Log.Log("notification: " + text);
+            Api.Log("notification: " + text);
         }
     }
 }
