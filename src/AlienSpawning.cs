@@ -33,10 +33,8 @@ public class AlienSpawning : MonoBehaviour
 
     void UpdateRound()
     {
-        // The 30-second check runs only when a spawn cycle happens to fall in a whole second where
-        // the truncated time is a multiple of 30; with waits under 1 s, several cycles can land in
-        // the same second and advance several rounds.
-        if ((int)Time.timeSinceLevelLoad % 30 == 0 && (int)Time.timeSinceLevelLoad > 0 && roundCounter < 6)
+        // Goes up one round at the first spawn cycle after each 30 seconds since the level loaded.
+        if ((int)Time.timeSinceLevelLoad / 30 > roundCounter && roundCounter < 6)
         {
             roundCounter++;
         }

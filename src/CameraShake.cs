@@ -14,7 +14,7 @@ public class CameraShake : MonoBehaviour {
 	void Update () {
         if (shakeDuration > 0)
         {
-            Camera.main.transform.localPosition = Camera.main.transform.localPosition + Random.insideUnitSphere * shakeAmount;
+            Camera.main.transform.localPosition = Camera.main.transform.localPosition + (Vector3)(Random.insideUnitCircle * shakeAmount);
             // decreaseFactor scales the countdown: at 1.0 a duration of 0.3 lasts 0.3 seconds, and
             // at 2.0 it lasts half that.
             shakeDuration -= Time.deltaTime * decreaseFactor;

@@ -37,9 +37,9 @@ public class EnemyBulletHit : MonoBehaviour
             Instantiate(enemyParticle, transform.position, transform.rotation);
         }
 
-        // Random.Range is re-evaluated on every pass, so the ooze count is not a fixed draw from 5
-        // to 14.
-        for (int i = 0; i < Random.Range(5, 15); i++)
+        // One draw sets the ooze count, from 5 to 14.
+        int oozeCount = Random.Range(5, 15);
+        for (int i = 0; i < oozeCount; i++)
         {
             Instantiate(oozeParticle, new Vector2(Random.Range(transform.position.x - 0.8f, transform.position.x + 0.8f), Random.Range(transform.position.y - 0.8f, transform.position.y + 0.8f)), transform.rotation);
         }

@@ -106,19 +106,24 @@ public class GameJoltStuff : MonoBehaviour {
         }
     }
 
-    public int GetHighScore()
+    public int GetHighScore(System.Action<int> onScore = null)
     {
         if (MonoSingleton<GameJolt.API.Manager>.Instance.CurrentUser != null)
         {
             string key = "high_score";
             bool fromUser = false;
             int score = 0;
-            // The callback writes the parsed value into the captured local score. TryParse sets it
-            // to 0 when the value is null or not a number.
+            // The callback writes the parsed value into the captured local score and hands it to
+            // onScore. TryParse sets it to 0 when the value is null or not a number. The store may
+            // answer after this returns, so only onScore is sure to get the stored score.
             GameJolt.API.DataStore.Get(key, fromUser, delegate(string value)
             {
                 int.TryParse(value, out score);
                 Debug.Log(string.Format("Your highest score: {0}", value ?? "Error"));
+                if (onScore != null)
+                {
+                    onScore(score);
+                }
             });
 
             return score;

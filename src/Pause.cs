@@ -23,10 +23,10 @@ public class Pause : MonoBehaviour {
         if (Input.GetKeyDown(KeyCode.P)) 
         {
             // In the scene at build index 2 the toggle needs the Player, and GameObject.Find only
-            // returns active objects.
+            // returns active objects; a dying Player's slow motion is left to run.
             if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 2)
             {
-                if (GameObject.Find("Player"))
+                if (GameObject.Find("Player") && GameObject.Find("Player").GetComponent<PlayerHit>().canDie)
                 {
                     // Any nonzero scale counts as running, so a scale of 0.5 also becomes 0 on the
                     // first press.

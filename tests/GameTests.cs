@@ -177,20 +177,24 @@ public class GameTests
     }
 
     [Fact]
-    public void RoundGoesUpWhenACycleLandsInASecondThatIsAMultipleOf30()
+    public void RoundGoesUpAtTheFirstCycleAfterEach30Seconds()
     {
-        Load(2);
-        Window.SignIn("tester");
-        Program.Run(2.44f);
-        Click();
-        Find("Player").GetComponent<PlayerHit>().canDie = false;
-        Text round = Find("Round").GetComponent<Text>();
-        Program.Run(27.9f);
-        Assert.Equal("Round 1", round.text);
-        Assert.False(round.GetComponent<Animator>().GetBool("New Round"));
-        Program.Run(0.2f);
-        Assert.Equal("Round 2", round.text);
-        Assert.True(round.GetComponent<Animator>().GetBool("New Round"));
+        // After 3 s on the title, no 1.4 s cycle lands in the 30th second.
+        foreach (float title in new[] { 2.44f, 3f })
+        {
+            Load(2);
+            Window.SignIn("tester");
+            Program.Run(title);
+            Click();
+            Find("Player").GetComponent<PlayerHit>().canDie = false;
+            Text round = Find("Round").GetComponent<Text>();
+            Program.Run(29.9f - Time.timeSinceLevelLoad);
+            Assert.Equal("Round 1", round.text);
+            Assert.False(round.GetComponent<Animator>().GetBool("New Round"));
+            Program.Run(1.5f);
+            Assert.Equal("Round 2", round.text);
+            Assert.True(round.GetComponent<Animator>().GetBool("New Round"));
+        }
     }
 
     [Fact]

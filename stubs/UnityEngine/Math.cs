@@ -148,16 +148,16 @@ namespace UnityEngine
         /// <summary>The upper end excluded.</summary>
         public static int Range(int min, int max) => max > min ? random.Next(min, max) : min;
 
-        public static Vector3 insideUnitSphere
+        public static Vector2 insideUnitCircle
         {
             get
             {
-                Vector3 v;
+                Vector2 v;
                 do
                 {
-                    v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+                    v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
                 }
-                while (v.x * v.x + v.y * v.y + v.z * v.z > 1);
+                while (v.x * v.x + v.y * v.y > 1);
                 return v;
             }
         }
