@@ -34,7 +34,7 @@ public class CameraFollow : MonoBehaviour {
             // Half the view width is the orthographic size times the aspect ratio. For example,
             // size 5 at 1920x1080 gives 8.89, so if the bounds start at x 0 the camera x can't go
             // below 8.89.
-            float camWidth  = Camera.main.orthographicSize * ((float)Screen.width / (float)Screen.height);
+            float camWidth  = Camera.main.orthographicSize * ((float)Screen.width / Screen.height);
             float camHeight = Camera.main.orthographicSize;
             transform.localPosition = new Vector3(Mathf.Clamp(transform.localPosition.x, min.x + camWidth, max.x - camWidth),
                                                   Mathf.Clamp(transform.localPosition.y, min.y + camHeight, max.y - camHeight),

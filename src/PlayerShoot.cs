@@ -85,20 +85,20 @@ public class PlayerShoot : MonoBehaviour
         // RotateFacingMouse.
         if (GetComponent<PlayerMovement>().facingRight)
         {
-            GameObject fireball1 = Instantiate(fireball, fireSpawnRight.transform.position, gun.transform.rotation) as GameObject;
+            GameObject fireball1 = Instantiate(fireball, fireSpawnRight.transform.position, gun.transform.rotation);
             fireball1.GetComponent<Fireball>().RotateFacingMouse(0);
-            GameObject fireball2 = Instantiate(fireball, fireSpawnRight.transform.position, gun.transform.rotation) as GameObject;
+            GameObject fireball2 = Instantiate(fireball, fireSpawnRight.transform.position, gun.transform.rotation);
             fireball2.GetComponent<Fireball>().RotateFacingMouse(1);
-            GameObject fireball3 = Instantiate(fireball, fireSpawnRight.transform.position, gun.transform.rotation) as GameObject;
+            GameObject fireball3 = Instantiate(fireball, fireSpawnRight.transform.position, gun.transform.rotation);
             fireball3.GetComponent<Fireball>().RotateFacingMouse(2);
         }
         else
         {
-            GameObject fireball1 = Instantiate(fireball, fireSpawnLeft.transform.position, gun.transform.rotation) as GameObject;
+            GameObject fireball1 = Instantiate(fireball, fireSpawnLeft.transform.position, gun.transform.rotation);
             fireball1.GetComponent<Fireball>().RotateFacingMouse(0);
-            GameObject fireball2 = Instantiate(fireball, fireSpawnLeft.transform.position, gun.transform.rotation) as GameObject;
+            GameObject fireball2 = Instantiate(fireball, fireSpawnLeft.transform.position, gun.transform.rotation);
             fireball2.GetComponent<Fireball>().RotateFacingMouse(1);
-            GameObject fireball3 = Instantiate(fireball, fireSpawnLeft.transform.position, gun.transform.rotation) as GameObject;
+            GameObject fireball3 = Instantiate(fireball, fireSpawnLeft.transform.position, gun.transform.rotation);
             fireball3.GetComponent<Fireball>().RotateFacingMouse(2);
         }
 
