@@ -26,14 +26,14 @@ public class Fireball : MonoBehaviour
     /// 0 aims straight at the mouse, 1 at +15 degrees, 2 at -15; any other value keeps the spawn
     /// rotation.
     /// </summary>
-    public void RotateFacingMouse(int fireballCount)
+    public void RotateFacingMouse(int fireballIndex)
     {
         // Angle is worked out in screen space from the fireball's own position, not the player's.
         Vector3 objectPos = Camera.main.WorldToScreenPoint(transform.position);
         Vector3 dir = Input.mousePosition - objectPos;
         var angle = (Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg);
 
-        switch (fireballCount)
+        switch (fireballIndex)
         {
             case 0:
                 transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);

@@ -36,7 +36,7 @@ public class OozeManager : MonoBehaviour {
         if (GetComponent<Slider>().value == 100 &&!playerMovement.mutant)
         {
             Mutate();
-            StartCoroutine(LoseoozeTimer());
+            StartCoroutine(LoseOozeTimer());
         }
         else if (GetComponent<Slider>().value == 0 && playerMovement.mutant)
         {
@@ -101,7 +101,7 @@ public class OozeManager : MonoBehaviour {
         
     }
 
-    IEnumerator LoseoozeTimer()
+    IEnumerator LoseOozeTimer()
     {
         // Drains one point every 0.1 s while the player is mutant, so a full meter of 100 lasts
         // about 10 seconds before Update flips the player back.
@@ -111,7 +111,7 @@ public class OozeManager : MonoBehaviour {
 
         if (playerMovement.mutant)
         {
-            StartCoroutine(LoseoozeTimer());
+            StartCoroutine(LoseOozeTimer());
         }
     }
 }
